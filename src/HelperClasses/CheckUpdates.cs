@@ -1,0 +1,59 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+
+
+namespace HelperClasses
+{
+    /// <summary>
+    /// Asks the version service for the newest release of a product, compares it with the running
+    /// build, and reports the result in a message box; it never throws to the caller.
+    /// </summary>
+    public class CheckUpdates 
+    {
+        public void RunCheck(string productName, string upgradeUrl)
+        {
+            try
+            {
+                BrabeRen.VersionCheck.VersionCheck webSvc = new BrabeRen.VersionCheck.VersionCheck();
+                string currentVersion = Application.ProductVersion;
+                string webSvcVersion = webSvc.CurrentVersion(productName);
+
+                // Exact string match: any difference, even a newer local build or different
+                // formatting, is treated as an update being available.
+                if (currentVersion == webSvcVersion)
+                {
+                    MessageBox.Show("The latest version of " + productName + " is " + webSvcVersion + ". \n\n Your version is up to date.", "Check for Updates", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                else
+                {
+                    DialogResult result = MessageBox.Show("Version " + webSvcVersion + " of " + productName + " is available. \n\n Download now?", "Check for Updates", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    if (result == DialogResult.Yes)
+                    {
+                        try
+                        {
+                            // The URL opens in the shell's default handler; a failure here gets
+                            // its own message.
+                            Process.Start(upgradeUrl);
+                        }
+                        catch
+                        {
+                            MessageBox.Show("Unable to download update. \n\n  Please check your internet connection and try again.", "Download Update", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        }
+
+                    }
+                }
+            }
+
+            catch
+            {
+
+                // Catches everything, so service, network and parsing faults all show this same
+                // message.
+                MessageBox.Show("Unable to check for updates. \n\n  Please check your internet connection and try again.", "Download Update", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+
+            
+        }
+    }
+}
