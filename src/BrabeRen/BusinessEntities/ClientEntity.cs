@@ -1,5 +1,5 @@
 using System;
-using BrabeRen.HelperClasses;
+using HelperClasses;
 
 namespace BrabeRen.BusinessEntities
 {

@@ -14,7 +14,7 @@ namespace BrabeRen.BusinessLogic
   {
     #region Class Methods and Functions
 
-    public override HelperClasses.SortableBindingList<ClientEntity> GetClients(bool ignoreInactive)
+    public override global::HelperClasses.SortableBindingList<ClientEntity> GetClients(bool ignoreInactive)
     {
       // A new data object is created per call and never disposed here.
       EllalioClientData data = new EllalioClientData();

@@ -7,7 +7,7 @@ namespace BrabeRen.BusinessLogic
 
     using BrabeRen.BusinessEntities;
     using BrabeRen.DataAccess;
-    using HelperClasses;
+    using global::HelperClasses;
 
     #endregion
 

@@ -10,7 +10,7 @@ namespace BrabeRen.DataAccess
     using System.Data;
 
     using BrabeRen.BusinessEntities;
-    using HelperClasses;
+    using global::HelperClasses;
 
     #endregion
 

@@ -8,7 +8,7 @@ using System.Transactions;
 
 using BrabeRen.BusinessEntities;
 using BrabeRen.CustomExceptions;
-using BrabeRen.HelperClasses;
+using HelperClasses;
 
 namespace BrabeRen.DataAccess
 {

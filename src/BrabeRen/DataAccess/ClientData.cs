@@ -4,7 +4,7 @@ using System.Data.OleDb;
 using System.Text;
 using System.Windows.Forms;
 using BrabeRen.BusinessEntities;
-using BrabeRen.HelperClasses;
+using HelperClasses;
 
 namespace BrabeRen.DataAccess
 {

@@ -8,7 +8,7 @@ namespace BrabeRen.DataAccess
     using System.Data;
     using System.Windows.Forms;
 
-    using HelperClasses;
+    using global::HelperClasses;
     using BrabeRen.BusinessEntities;
 
     #endregion

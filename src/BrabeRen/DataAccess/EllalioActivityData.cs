@@ -6,7 +6,7 @@ namespace BrabeRen.DataAccess
     using System.Data.OleDb;
 
     using BrabeRen.BusinessEntities;
-    using HelperClasses;
+    using global::HelperClasses;
 
     #endregion
 

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using BrabeRen.BusinessEntities;
-using BrabeRen.HelperClasses;
+using HelperClasses;
 
 namespace BrabeRen.DataAccess
 {

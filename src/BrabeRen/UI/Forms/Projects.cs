@@ -44,7 +44,7 @@ namespace BrabeRen.UI.Forms
             // Must run before FormatProjectGrid, which binds the grid to _projects.Tables[0].
             LoadProjects();
             FormatProjectGrid();
-            HelperClasses.FormFunctions.SetFormSize(this, 95, 90);
+            global::HelperClasses.FormFunctions.SetFormSize(this, 95, 90);
 
         }
 
