@@ -13,8 +13,9 @@ namespace BrabeRen.UI.Forms
 {
     public class Projects : Form
     {
-        Icon _active = Resources.dummy;
-        Icon _inactive = Resources.inactive;
+        // Bitmaps, because Mono's image cell paints Image values only.
+        Image _active = Resources.dummy.ToBitmap();
+        Image _inactive = Resources.inactive.ToBitmap();
         ListSortDirection _sortDirection;
         DataSet _projects = new DataSet();
         Boolean _refreshRequired;
