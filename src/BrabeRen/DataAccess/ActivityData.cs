@@ -188,6 +188,7 @@ namespace BrabeRen.DataAccess
                     activity.Inactive = reader.GetBoolean(reader.GetOrdinal("INACTIVE"));
                     activity.Links = links.GetLinks(
                         activityId, ShortcutEntity.ELinkType.Activity);
+                    activity.ProjectLinks = GetActivityLinks(activityId);
                     activity.DataChanged = false;
                 }
             }
@@ -399,14 +400,13 @@ namespace BrabeRen.DataAccess
                 insert.ExecuteNonQuery();
 
                 // Now add new links
-                foreach (ShortcutEntity item in activity.Links)
+                foreach (int projectId in activity.ProjectLinks)
                 {
                     sql = new StringBuilder();
                     sql.Append("insert into [PROJECT_ACTIVITY] (PROJECT_ID, ACTIVITY_ID) ");
                     sql.Append("values (");
-                    // Appends the link through its ToString, so the text placed in PROJECT_ID is
-                    // whatever that returns.
-                    sql.Append(item);
+                    // The project ids that GetActivityLinks reads back.
+                    sql.Append(projectId);
                     sql.Append(",");
                     sql.Append(activity.PrimaryId);
                     sql.Append(")");

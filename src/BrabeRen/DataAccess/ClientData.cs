@@ -282,8 +282,8 @@ namespace BrabeRen.DataAccess
 		public virtual bool Save(ClientEntity client, System.Collections.Generic.List<ContactEntity> deletedContacts)
 		{
 			/* For an insert, the object will be saved to the database in the following sequence:
-			 *	1) Client
-			 *	2) Address
+			 *	1) Address
+			 *	2) Client
 			 *  3) Contact
 			 *
 			 * For an update, the sequence is the same but only the changed components are saved
@@ -293,16 +293,17 @@ namespace BrabeRen.DataAccess
 
 			try
 			{
+				// The address is saved first, because the client row stores its AddressId.
+				if (client.Address.DataChanged)
+				{
+					_addressData.Save(client.Address, this._transaction);
+				}
+
 				// The client row is saved before the contacts so a new client already has its
 				// PrimaryId when contacts are linked below.
 				if (client.DataChanged || client.ContactDetails.DataChanged)
 				{
 					this.SaveClient(client);
-				}
-
-				if (client.Address.DataChanged)
-				{
-					_addressData.Save(client.Address, this._transaction);
 				}
 				
 				foreach (ContactEntity contact in client.Contacts)

@@ -246,7 +246,7 @@ namespace BrabeRen.DataAccess
                 sql.Append(applicantId);
             }
 
-            // Fills the field dataset, which is null until LoadContactCombo has created one.
+            _contacts = new DataSet();
             _data.GetDataset(sql.ToString(), _contacts);
 
             return _contacts;

@@ -70,6 +70,7 @@ namespace BrabeRen.DataAccess
                     ProjectEntity project = new ProjectEntity();
                     project.PrimaryId = dataReader.GetInt32(dataReader.GetOrdinal("PROJECT_ID"));
                     project.ProjectName = dataReader.GetString(dataReader.GetOrdinal("PROJECT_NAME"));
+                    project.ProjectCode = dataReader.IsDBNull(dataReader.GetOrdinal("PROJECT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PROJECT_CODE"));
                     project.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
                     // COMMENTS may be NULL in the table, so it is read as an empty string to keep
                     // the property non-null.
@@ -130,6 +131,7 @@ namespace BrabeRen.DataAccess
                 {
                     project.PrimaryId = projectId;
                     project.ProjectName = dataReader.GetString(dataReader.GetOrdinal("PROJECT_NAME"));
+                    project.ProjectCode = dataReader.IsDBNull(dataReader.GetOrdinal("PROJECT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PROJECT_CODE"));
                     project.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
                     project.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
                     project.Links = linkData.GetLinks(project.PrimaryId, ShortcutEntity.ELinkType.Project);
