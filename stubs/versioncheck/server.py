@@ -36,7 +36,7 @@ class Handler(http.server.BaseHTTPRequestHandler):
         version = current_version(name.text if name is not None else "")
         if version is None:
             status, body = 500, ('<soap:Fault><faultcode>soap:Client</faultcode><faultstring>Unknown product'
-                                 '</faultstring></soap:Fault>')
+                                 '</faultstring><detail/></soap:Fault>')
         else:
             status, body = 200, ('<CurrentVersionResponse xmlns="%s"><CurrentVersionResult>%s'
                                  '</CurrentVersionResult></CurrentVersionResponse>' % (NS, escape(version)))
