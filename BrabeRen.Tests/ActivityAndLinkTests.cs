@@ -15,7 +15,10 @@ namespace BrabeRen.Tests
         static ActivityEntity AddActivity(string description, bool inactive = false)
         {
             ActivityEntity activity = new ActivityEntity { ActivityDescription = description, Inactive = inactive, Status = EditStatus.EStatus.Add };
-            new ActivityLogic().Save(activity);
+            using (ActivityLogic logic = new ActivityLogic())
+            {
+                logic.Save(activity);
+            }
             return activity;
         }
 

@@ -83,6 +83,31 @@ namespace BrabeRen.Tests
         }
 
         [Test]
+        public void HelpHandsTheBuiltHelpFileToTheViewer()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "BrabeRenHelp" + Guid.NewGuid());
+            Directory.CreateDirectory(folder);
+            string shown = Path.Combine(folder, "shown");
+            string viewer = Path.Combine(folder, "viewer");
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" > '" + shown + "'\n");
+            Process.Start("chmod", "+x " + viewer).WaitForExit();
+            string help = Path.Combine(TestContext.CurrentContext.TestDirectory, "BrabeRen.chm");
+            Assert.IsTrue(File.Exists(help));
+            BrabeRen.Properties.Settings.Default.HelpPath = TestContext.CurrentContext.TestDirectory;
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+            using (Form form = new Form())
+            {
+                new ShowHelp().DisplayHelp(form);
+            }
+            for (int i = 0; i < 50 && !File.Exists(shown); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Thread.Sleep(100);
+            Assert.AreEqual("file://" + help, File.ReadAllText(shown).Trim());
+        }
+
+        [Test]
         public void VersionCheckAsksTheServiceForTheProductsVersion()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);

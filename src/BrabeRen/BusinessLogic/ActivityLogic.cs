@@ -138,7 +138,7 @@ namespace BrabeRen.BusinessLogic
 
           public void Dispose()
           {
-               throw new Exception("The method or operation is not implemented.");
+               _activityData = null;
           }
 
           #endregion
