@@ -59,22 +59,13 @@ namespace BrabeRen.Tests
         [Test]
         public void SendMessageHandsTheAddressToTheDesktopOpener()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "BrabeRenOpener" + Guid.NewGuid());
-            Directory.CreateDirectory(folder);
-            string opened = Path.Combine(folder, "opened");
-            File.WriteAllText(Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + opened + "'\n");
-            Process.Start("chmod", "+x " + Path.Combine(folder, "xdg-open")).WaitForExit();
+            string opener = WriteRecorder("xdg-open");
             string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(opener) + ":" + path);
             try
             {
                 SendMail.SendMessage("ann@example.com");
-                for (int i = 0; i < 50 && !File.Exists(opened); i++)
-                {
-                    Thread.Sleep(100);
-                }
-                Thread.Sleep(100);
-                Assert.AreEqual("mailto:ann@example.com", File.ReadAllText(opened).Trim());
+                Assert.AreEqual("mailto:ann@example.com", ReadRecorded(opener));
             }
             finally
             {
@@ -85,12 +76,7 @@ namespace BrabeRen.Tests
         [Test]
         public void HelpHandsTheBuiltHelpFileToTheViewer()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "BrabeRenHelp" + Guid.NewGuid());
-            Directory.CreateDirectory(folder);
-            string shown = Path.Combine(folder, "shown");
-            string viewer = Path.Combine(folder, "viewer");
-            File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" > '" + shown + "'\n");
-            Process.Start("chmod", "+x " + viewer).WaitForExit();
+            string viewer = WriteRecorder("viewer");
             string help = Path.Combine(TestContext.CurrentContext.TestDirectory, "BrabeRen.chm");
             Assert.IsTrue(File.Exists(help));
             BrabeRen.Properties.Settings.Default.HelpPath = TestContext.CurrentContext.TestDirectory;
@@ -99,12 +85,30 @@ namespace BrabeRen.Tests
             {
                 new ShowHelp().DisplayHelp(form);
             }
-            for (int i = 0; i < 50 && !File.Exists(shown); i++)
+            Assert.AreEqual("file://" + help, ReadRecorded(viewer));
+        }
+
+        /// <summary>Writes a program, in a folder of its own, that records the argument it is started with.</summary>
+        static string WriteRecorder(string name)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "BrabeRenRecorder" + Guid.NewGuid());
+            Directory.CreateDirectory(folder);
+            string program = Path.Combine(folder, name);
+            File.WriteAllText(program, "#!/bin/sh\necho \"$1\" > '" + program + ".argument'\n");
+            Process.Start("chmod", "+x " + program).WaitForExit();
+            return program;
+        }
+
+        /// <summary>Waits for the program to have been started, then gives the argument it recorded.</summary>
+        static string ReadRecorded(string program)
+        {
+            string argument = program + ".argument";
+            for (int i = 0; i < 50 && !File.Exists(argument); i++)
             {
                 Thread.Sleep(100);
             }
             Thread.Sleep(100);
-            Assert.AreEqual("file://" + help, File.ReadAllText(shown).Trim());
+            return File.ReadAllText(argument).Trim();
         }
 
         [Test]
