@@ -12,6 +12,7 @@ using BrabeRen.UI.Forms;
 using HelperClasses;
 using Infralution.Licensing;
 using NUnit.Framework;
+using WebClient = HelperClasses.WebClient;
 
 namespace BrabeRen.Tests
 {
@@ -66,6 +67,23 @@ namespace BrabeRen.Tests
             {
                 SendMail.SendMessage("ann@example.com");
                 Assert.AreEqual("mailto:ann@example.com", ReadRecorded(opener));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+
+        [Test]
+        public void NavigateHandsTheWebAddressToTheDesktopOpener()
+        {
+            string opener = WriteRecorder("xdg-open");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(opener) + ":" + path);
+            try
+            {
+                WebClient.Navigate("www.example.org");
+                Assert.AreEqual("url:http://www.example.org", ReadRecorded(opener));
             }
             finally
             {

@@ -32,9 +32,9 @@ namespace HelperClasses
                     {
                         try
                         {
-                            // The URL opens in the shell's default handler; a failure here gets
+                            // The URL opens in the desktop's browser; a failure here gets
                             // its own message.
-                            Process.Start(upgradeUrl);
+                            OpenClient.Execute(upgradeUrl);
                         }
                         catch
                         {

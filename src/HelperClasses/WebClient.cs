@@ -26,7 +26,7 @@ namespace HelperClasses
                 // A failure to start is reported to the user instead of being thrown.
                 try 
                 {
-                    Process.Start(sb.ToString());
+                    OpenClient.Execute(sb.ToString());
                 }
                 catch
                 {
