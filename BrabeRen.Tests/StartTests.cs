@@ -60,30 +60,25 @@ namespace BrabeRen.Tests
         [Test]
         public void SendMessageHandsTheAddressToTheDesktopOpener()
         {
-            string opener = WriteRecorder("xdg-open");
-            string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(opener) + ":" + path);
-            try
-            {
-                SendMail.SendMessage("ann@example.com");
-                Assert.AreEqual("mailto:ann@example.com", ReadRecorded(opener));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
-            }
+            Assert.AreEqual("mailto:ann@example.com", HandedToTheDesktopOpener(() => SendMail.SendMessage("ann@example.com")));
         }
 
         [Test]
         public void NavigateHandsTheWebAddressToTheDesktopOpener()
+        {
+            Assert.AreEqual("url:http://www.example.org", HandedToTheDesktopOpener(() => WebClient.Navigate("www.example.org")));
+        }
+
+        /// <summary>Runs the action with a recording xdg-open first on PATH, and gives what it was handed.</summary>
+        static string HandedToTheDesktopOpener(Action action)
         {
             string opener = WriteRecorder("xdg-open");
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(opener) + ":" + path);
             try
             {
-                WebClient.Navigate("www.example.org");
-                Assert.AreEqual("url:http://www.example.org", ReadRecorded(opener));
+                action();
+                return ReadRecorded(opener);
             }
             finally
             {
