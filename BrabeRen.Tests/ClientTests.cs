@@ -68,8 +68,13 @@ namespace BrabeRen.Tests
             Assert.IsTrue(logic.IsClientUsed(1));
             Sql("delete from WORK");
 
-            // What DeleteClient does once the user confirms.
+            // The database refuses to drop a client that still has contacts, as a relationship would.
+            Sql("create trigger CLIENT_CONTACTS before delete on CLIENT when exists (select 1 from CONTACT where CLIENT_ID = old.CLIENT_ID) "
+                + "begin select raise(abort, 'The client still has contacts'); end");
+
+            // What DeleteClient does once the user confirms, here for a client edited before it is deleted.
             ClientEntity client = logic.GetClients(false).Single();
+            client.Comments = "Closed";
             client.Status = EditStatus.EStatus.Delete;
             foreach (ShortcutEntity link in client.Links)
             {
@@ -137,11 +142,26 @@ namespace BrabeRen.Tests
             Assert.AreEqual("Western Australia", combo.Items.Cast<StateEntity>().Last().StateFull);
             Assert.AreEqual("Queensland", logic.GetStateName("QLD"));
 
-            Sql("insert into ADDRESS (STATE, COUNTRY) values ('VIC', 'Australia'), ('VIC', ''), ('NSW', 'New Zealand')");
-            logic.LoadStateCombo(combo);
-            Assert.AreEqual(new[] { "NSW", "VIC" }, combo.Items.Cast<StateEntity>().Select(s => s.StateFull).ToArray());
+            Sql("insert into ADDRESS (STATE, COUNTRY) values ('VIC', 'Australia'), ('VIC', ''), ('NSW', 'New Zealand'), (null, null)");
+            Assert.IsEmpty(MessageBoxes.Closed(() => logic.LoadStateCombo(combo)));
+            Assert.AreEqual(new[] { "", "NSW", "VIC" }, combo.Items.Cast<StateEntity>().Select(s => s.StateFull).ToArray());
             new AddressData().LoadCountryCombo(combo);
             Assert.AreEqual(new[] { "Australia", "New Zealand" }, Enumerable.Range(0, combo.Items.Count).Select(i => combo.GetItemText(combo.Items[i])).ToArray());
+        }
+
+        [Test]
+        public void TwoStateCombosFromOneStateDataEachListTheStatesOnce()
+        {
+            BindingContext form = new BindingContext();
+            ComboBox first = new ComboBox { BindingContext = form };
+            ComboBox second = new ComboBox { BindingContext = form };
+            StateData data = new StateData();
+            data.LoadStateCombo(first);
+            data.LoadStateCombo(second);
+            Assert.AreEqual(8, first.Items.Count);
+            Assert.AreEqual(8, second.Items.Count);
+            first.SelectedIndex = 2;
+            Assert.AreEqual(-1, second.SelectedIndex);
         }
 
         [Test]

@@ -231,15 +231,26 @@ namespace BrabeRen.DataAccess
             sql.Append(" where ACTIVITY_ID=");
             sql.Append(activityId);
 
-            // This reader is never closed and there is no try block, so an error here passes
-            // straight to the caller.
+            // An error here passes straight to the caller; the reader and connection are released
+            // either way.
             reader = data.GetDataReader(sql.ToString());
 
-            while (reader.Read())
+            try
             {
-                // One entry per link row; an activity with no projects gives an empty list, never
-                // null.
-                projects.Add(reader.GetInt32(reader.GetOrdinal("PROJECT_ID")));
+                while (reader.Read())
+                {
+                    // One entry per link row; an activity with no projects gives an empty list, never
+                    // null.
+                    projects.Add(reader.GetInt32(reader.GetOrdinal("PROJECT_ID")));
+                }
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+                data.Dispose();
             }
 
             return projects;

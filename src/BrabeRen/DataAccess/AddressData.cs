@@ -78,6 +78,7 @@ namespace BrabeRen.DataAccess
 				{
 					reader.Close();
 				}
+				db.Dispose();
 			}
 
 			return entity;
@@ -112,6 +113,7 @@ namespace BrabeRen.DataAccess
 			{
 				// The table stays bound to the combo after the set is disposed.
 				ds.Dispose();
+				db.Dispose();
 			}
 		}
 

@@ -119,6 +119,7 @@ namespace BrabeRen.DataAccess
 				if (dataReader != null)
 					dataReader.Close();
 				data.Dispose();
+				addressData.Dispose();
 			}
 
 			
@@ -175,6 +176,7 @@ namespace BrabeRen.DataAccess
 			{
 				if (dataReader != null)
 					dataReader.Close();
+				addressData.Dispose();
 			}
 
 			return applicant;
@@ -300,8 +302,9 @@ namespace BrabeRen.DataAccess
 				}
 
 				// The client row is saved before the contacts so a new client already has its
-				// PrimaryId when contacts are linked below.
-				if (client.DataChanged || client.ContactDetails.DataChanged)
+				// PrimaryId when contacts are linked below. A client marked for deletion is left to
+				// the delete at the end.
+				if (client.Status != EditStatus.EStatus.Delete && (client.DataChanged || client.ContactDetails.DataChanged))
 				{
 					this.SaveClient(client);
 				}

@@ -70,6 +70,7 @@ namespace BrabeRen.DataAccess
 				if (dataReader != null)
 					dataReader.Close();
 				data.Dispose();
+				addressData.Dispose();
 			}
 
 			
@@ -105,8 +106,8 @@ namespace BrabeRen.DataAccess
 				}
 				
 				// This must run before the contacts so a new client has its PrimaryId for the
-				// contacts below.
-				if (client.DataChanged || client.ContactDetails.DataChanged)
+				// contacts below. A client marked for deletion is left to the delete at the end.
+				if (client.Status != EditStatus.EStatus.Delete && (client.DataChanged || client.ContactDetails.DataChanged))
 				{
 					this.SaveClient(client);
 				}

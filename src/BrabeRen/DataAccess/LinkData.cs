@@ -110,7 +110,7 @@ namespace BrabeRen.DataAccess
                 FileInfo fi = new FileInfo(filePath);
                 // File length is converted to whole KB by integer division with a base of 1000.
                 // For example, 2,499 bytes gives (2499+1)/1000 = 2 KB.
-                int size = (int)(fi.Length + 1) / 1000;
+                int size = (int)((fi.Length + 1) / 1000);
                 // Files under 1000 bytes would show 0 KB, so they are shown as 1 KB instead.
                 if (size == 0) size++;
 

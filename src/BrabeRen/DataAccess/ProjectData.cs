@@ -79,23 +79,30 @@ namespace BrabeRen.DataAccess {
             OleDbDataReader reader = _data.GetDataReader(query.ToString());
             SortableBindingList<ProjectEntity> projectList = new SortableBindingList<ProjectEntity>();
 
-            while (reader.Read()) {
-                ProjectEntity project = new ProjectEntity();
-                project.PrimaryId = reader.GetInt32(reader.GetOrdinal("PROJECT_ID"));
-                project.ProjectName = reader.GetString(reader.GetOrdinal("PROJECT_NAME"));
-                // A NULL code or comment is loaded as an empty string, so callers never see null
-                // for these two fields.
-                project.ProjectCode = reader.IsDBNull(reader.GetOrdinal("PROJECT_CODE")) ? "" : reader.GetString(reader.GetOrdinal("PROJECT_CODE"));
-                project.Inactive = reader.GetBoolean(reader.GetOrdinal("INACTIVE"));
-                project.Comments = reader.IsDBNull(reader.GetOrdinal("COMMENTS")) ? "" : reader.GetString(reader.GetOrdinal("COMMENTS"));
-                // excludeInactive is passed on here too, so hiding inactive projects also hides
-                // inactive activities.
-                project.Activities = activityData.GetActivities(project.PrimaryId, excludeInactive);
-                project.ClientLinks = GetClientLinks(project.PrimaryId);
-                // This is reset after every property is filled, so a freshly loaded project starts
-                // out unchanged.
-                project.DataChanged = false;
-                projectList.Add(project);
+            try {
+                while (reader.Read()) {
+                    ProjectEntity project = new ProjectEntity();
+                    project.PrimaryId = reader.GetInt32(reader.GetOrdinal("PROJECT_ID"));
+                    project.ProjectName = reader.GetString(reader.GetOrdinal("PROJECT_NAME"));
+                    // A NULL code or comment is loaded as an empty string, so callers never see null
+                    // for these two fields.
+                    project.ProjectCode = reader.IsDBNull(reader.GetOrdinal("PROJECT_CODE")) ? "" : reader.GetString(reader.GetOrdinal("PROJECT_CODE"));
+                    project.Inactive = reader.GetBoolean(reader.GetOrdinal("INACTIVE"));
+                    project.Comments = reader.IsDBNull(reader.GetOrdinal("COMMENTS")) ? "" : reader.GetString(reader.GetOrdinal("COMMENTS"));
+                    // excludeInactive is passed on here too, so hiding inactive projects also hides
+                    // inactive activities.
+                    project.Activities = activityData.GetActivities(project.PrimaryId, excludeInactive);
+                    project.ClientLinks = GetClientLinks(project.PrimaryId);
+                    // This is reset after every property is filled, so a freshly loaded project starts
+                    // out unchanged.
+                    project.DataChanged = false;
+                    projectList.Add(project);
+                }
+            }
+            finally {
+                if (reader != null) {
+                    reader.Close();
+                }
             }
 
             // The list is sorted here by name, so the SQL needs no ORDER BY.
@@ -172,8 +179,15 @@ namespace BrabeRen.DataAccess {
             query.Append(projectId);
             reader = _data.GetDataReader(query.ToString());
 
-            while (reader.Read()) {
-                cIds.Add(reader.GetInt32(reader.GetOrdinal("CLIENT_ID")));
+            try {
+                while (reader.Read()) {
+                    cIds.Add(reader.GetInt32(reader.GetOrdinal("CLIENT_ID")));
+                }
+            }
+            finally {
+                if (reader != null) {
+                    reader.Close();
+                }
             }
 
             return cIds;

@@ -22,7 +22,8 @@ namespace BrabeRen.DataAccess
           {
                // Load the state combo
                string sql = "select [STATE_ABBRV] from [STATE]";
-               // Fills the shared _states DataSet, and the combo binds to its first table.
+               // Fills a new _states DataSet for each combo, and the combo binds to its first table.
+               _states = new DataSet();
                _data.GetDataset(sql, _states);
                combo.DisplayMember = "STATE_ABBRV";
                combo.ValueMember = "STATE_ABBRV";
@@ -68,9 +69,9 @@ namespace BrabeRen.DataAccess
                     {
                          StateEntity state = new StateEntity();
                          // The abbreviation stays empty, and the address value goes into StateFull
-                         // unchanged.
+                         // unchanged; an address with no state gives an empty entry.
                          state.StateAbbreviation = "";
-                         state.StateFull = r.GetString(r.GetOrdinal("STATE"));
+                         state.StateFull = r.IsDBNull(r.GetOrdinal("STATE")) ? "" : r.GetString(r.GetOrdinal("STATE"));
                          states.Add(state);
                     }
                }
