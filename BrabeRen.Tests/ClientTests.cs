@@ -97,6 +97,10 @@ namespace BrabeRen.Tests
             ComboBox combo = new ComboBox { BindingContext = new BindingContext() };
             new ClientLogic().LoadClientCombo(combo);
             Assert.AreEqual(1, combo.Items.Count);
+            // The derived logic fills the combo through its own loader, which brings the links.
+            new LinkLogic().Save(new ShortcutEntity { LinkType = ShortcutEntity.ELinkType.Client, ParentId = 1, FilePath = "/nowhere/a.doc", Status = EditStatus.EStatus.Add });
+            new EllalioClientLogic().LoadClientCombo(combo);
+            Assert.AreEqual(1, ((ClientEntity)combo.Items[0]).Links.Count);
             System.Data.DataTable table = new ClientLogic().GetClientDataSet().Tables[0];
             Assert.AreEqual(new[] { "Acme", "Bolt" }, table.Rows.Cast<System.Data.DataRow>().Select(r => r["CLIENT_NAME"]).ToArray());
             Assert.AreEqual("Hobart", table.Rows[0]["SUBURB"]);

@@ -30,6 +30,10 @@ namespace BrabeRen.BusinessLogic
       {
         throw;
       }
+      finally
+      {
+        data.Dispose();
+      }
     }
 
     /// <summary>
@@ -76,7 +80,7 @@ namespace BrabeRen.BusinessLogic
       try
       {
         // get clients
-        clients = _data.GetClients(true);
+        clients = GetClients(true);
         // configure client combo
         combo.DisplayMember = "ClientName";
         combo.ValueMember = "PrimaryId";
@@ -149,6 +153,10 @@ namespace BrabeRen.BusinessLogic
       catch
       {
         throw;
+      }
+      finally
+      {
+        data.Dispose();
       }
     }
 

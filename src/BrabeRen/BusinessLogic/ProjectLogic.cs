@@ -75,6 +75,10 @@ namespace BrabeRen.BusinessLogic
                {
                     throw;
                }
+               finally
+               {
+                    projectData.Dispose();
+               }
           }
           /// <summary>
           /// Virtual so EllalioProjectLogic can supply its own data source.
@@ -82,7 +86,14 @@ namespace BrabeRen.BusinessLogic
           public virtual SortableBindingList<ProjectEntity> GetProjects(int clientId, bool excludeInactive)
           {
                ProjectData projectData = new ProjectData();
-               return projectData.GetProjects(clientId, excludeInactive);
+               try
+               {
+                    return projectData.GetProjects(clientId, excludeInactive);
+               }
+               finally
+               {
+                    projectData.Dispose();
+               }
           }
           public DataSet GetProjectsDataSet()
           {
@@ -96,11 +107,22 @@ namespace BrabeRen.BusinessLogic
                {
                     throw;
                }
+               finally
+               {
+                    projectData.Dispose();
+               }
           }
           public virtual ProjectEntity GetProject(int projectId)
           {
                ProjectData projectData = new ProjectData();
-               return projectData.GetProject(projectId);
+               try
+               {
+                    return projectData.GetProject(projectId);
+               }
+               finally
+               {
+                    projectData.Dispose();
+               }
           }
           public bool IsClientAndProjectUsed(int clientId, int projectId)
           {
@@ -112,6 +134,10 @@ namespace BrabeRen.BusinessLogic
                catch
                {
                     throw;
+               }
+               finally
+               {
+                    projectData.Dispose();
                }
           }
 		/// <summary>
@@ -129,6 +155,7 @@ namespace BrabeRen.BusinessLogic
 			}
                // Runs even when the name is empty.
                bool duplicate = projectData.IsDuplicate(project);
+               projectData.Dispose();
 			if(duplicate)
 			{
 				// A line break goes only between messages, never before the first.
@@ -149,6 +176,10 @@ namespace BrabeRen.BusinessLogic
                {
                     throw;
                }
+               finally
+               {
+                    projectData.Dispose();
+               }
 		}
 
           public bool SaveLinks(ProjectEntity project)
@@ -161,6 +192,10 @@ namespace BrabeRen.BusinessLogic
                catch
                {
                     throw;
+               }
+               finally
+               {
+                    projectData.Dispose();
                }
           }
           #endregion Public methods

@@ -43,7 +43,7 @@ namespace BrabeRen.CustomExceptions
 				sb.Append( ex.Message );
 				sw.WriteLine(sb.ToString());
 			}
-			catch (IOException ioex)
+			catch (Exception ioex) when (ioex is IOException || ioex is UnauthorizedAccessException)
 			{
 				// A failed log write is only shown to the user; the save error message below still
 				// appears.
