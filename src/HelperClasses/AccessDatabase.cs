@@ -63,7 +63,8 @@ namespace HelperClasses
         {
             try
             {
-                if (_connect == null)
+                // A connection that never opened, or has dropped, is built again on the next call.
+                if (_connect == null || _connect.State != ConnectionState.Open)
                 {
                     StringBuilder filePath = new StringBuilder();
                     filePath.Append(Settings.Default.DataPath);
@@ -88,6 +89,10 @@ namespace HelperClasses
                         filePath.Append("\\");
                         filePath.Append(Settings.Default.DataFile);
 
+                        if (_connect != null)
+                        {
+                            _connect.Dispose();
+                        }
                         _connect = new OleDbConnection(filePath.ToString());
 
                         // Microsoft Jet database engine can be temporarily unavailable -> try 10 times.
@@ -110,8 +115,8 @@ namespace HelperClasses
                     }
                 }
 
-                // If the file was never found, _connect stays null, this throws, and the catch
-                // returns false.
+                // If the file was never found, _connect is null, this throws, and the catch returns
+                // false; or it is the last connection, which is not open.
                 return (_connect.State == ConnectionState.Open);
             }
             catch
@@ -123,27 +128,29 @@ namespace HelperClasses
 
         private bool GetDataPath(string fileName)
         {
-            OpenFileDialog dlg = new OpenFileDialog();
-
-            MessageBox.Show("Please navigate to the application database.",
-                "Locate Database", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-
-            dlg.DefaultExt = ".db";
-            dlg.Filter = "Database Files (*.db) |*.db";
-            dlg.Title = "Locate Database";
-            dlg.RestoreDirectory = true;
-            dlg.FileName = fileName;
-
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog dlg = new OpenFileDialog())
             {
-                System.IO.FileInfo objFile = new System.IO.FileInfo(dlg.FileName);
+                MessageBox.Show("Please navigate to the application database.",
+                    "Locate Database", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
-                // Only the folder is stored; the file name still comes from DataFile, so picking a
-                // file with another name is not used.
-                Settings.Default.DataPath = objFile.DirectoryName;
-                Settings.Default.Save();
+                dlg.DefaultExt = ".db";
+                dlg.Filter = "Database Files (*.db) |*.db";
+                dlg.Title = "Locate Database";
+                dlg.RestoreDirectory = true;
+                dlg.FileName = fileName;
 
-                return true;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    System.IO.FileInfo objFile = new System.IO.FileInfo(dlg.FileName);
+
+                    // Both the folder and the name of the chosen file are stored, so a file with
+                    // another name is the one opened.
+                    Settings.Default.DataPath = objFile.DirectoryName;
+                    Settings.Default.DataFile = objFile.Name;
+                    Settings.Default.Save();
+
+                    return true;
+                }
             }
 
             return false;
@@ -191,9 +198,12 @@ namespace HelperClasses
                 Command = new OleDbCommand(sql, _connect);
                 Command.CommandTimeout = 30;
             }
+            else
+            {
+                // With no transaction and no connection there is nothing to run, as in GetDataReader.
+                return null;
+            }
 
-            // If there is no transaction and the connection check fails, the previous Command, or
-            // null, is executed here.
             result = Command.ExecuteScalar();
             return result;
         }
@@ -243,28 +253,30 @@ namespace HelperClasses
             sql.Append(Settings.Default.DataFile);
             filePath = sql.ToString();
 
-            // The second argument names the temporary target database that the compact writes to.
-            object[] args = new object[] { provider, "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\tempdb.mdb;Jet OLEDB:Engine Type=5" };
+            // The second argument names the temporary target database that the compact writes to,
+            // in the user's temporary folder.
+            string tempDb = Path.Combine(Path.GetTempPath(), "tempdb.mdb");
+            object[] args = new object[] { provider, "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + tempDb + ";Jet OLEDB:Engine Type=5" };
 
             try
             {
                 // Remove tempdb.
-                if (File.Exists(@"C:\tempdb.mdb"))
+                if (File.Exists(tempDb))
                 {
-                    File.Delete(@"C:\tempdb.mdb");
+                    File.Delete(tempDb);
                 }
 
                 // Compact database to tempdb.
                 objJetEng.GetType().InvokeMember("CompactDatabase", BindingFlags.InvokeMethod, null, objJetEng, args);
 
                 // Delete old database.
-                if (File.Exists(@"C:\tempdb.mdb"))
+                if (File.Exists(tempDb))
                 {
                     File.Delete(filePath);
                 }
 
                 //Move compacted database to ori.
-                File.Move(@"C:\tempdb.mdb", filePath);
+                File.Move(tempDb, filePath);
 
                 MessageBox.Show("The database was successfully compacted and repaired.", "Compact and Repair Database",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -19,9 +19,9 @@ namespace HelperClasses
                 string currentVersion = Application.ProductVersion;
                 string webSvcVersion = webSvc.CurrentVersion(productName);
 
-                // Exact string match: any difference, even a newer local build or different
-                // formatting, is treated as an update being available.
-                if (currentVersion == webSvcVersion)
+                // Compared as version numbers: only a newer release on the service is offered, and
+                // a version that does not parse gives the "Unable to check for updates" message.
+                if (new Version(currentVersion) >= new Version(webSvcVersion))
                 {
                     MessageBox.Show("The latest version of " + productName + " is " + webSvcVersion + ". \n\n Your version is up to date.", "Check for Updates", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }

@@ -52,7 +52,7 @@ namespace HelperClasses {
         /// <param name="fileName">The name of the help file (BrabeRen.chm).</param>
         /// <returns><b>true</b> if the file was located; otherwise, <b>false</b>.</returns>
         private bool GetHelpPath(string fileName) {
-            // The dialog is never disposed here; it only lives for this call.
+            // The dialog only lives for this call, and is disposed on the way out.
             OpenFileDialog openFileDialog = new OpenFileDialog();
 
             try {
@@ -84,6 +84,8 @@ namespace HelperClasses {
                 }
             } catch {
                 throw;
+            } finally {
+                openFileDialog.Dispose();
             }
         }
     }

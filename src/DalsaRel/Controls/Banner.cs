@@ -159,6 +159,7 @@ namespace DalsaRel.Controls
             LinearGradientBrush b = new LinearGradientBrush(bounds, startColor, endColor, this.BlendDirection);
 
             e.Graphics.FillRectangle(b, bounds);
+            b.Dispose();
 
             // The hidden label only measures the caption: with AutoSize its width follows the
             // text, and the caption is drawn that far in from the right edge. At the default 466
@@ -174,6 +175,8 @@ namespace DalsaRel.Controls
                 coords = new PointF(this.Width - lblBanner.Width, 10);
 
                 e.Graphics.DrawString(text, font, brush, coords);
+                font.Dispose();
+                brush.Dispose();
             }
 
             // Drawn after the right caption, so it lies on top where the two overlap.
@@ -186,6 +189,8 @@ namespace DalsaRel.Controls
                 coords = new PointF(10, 8);
 
                 e.Graphics.DrawString(text, font, brush, coords);
+                font.Dispose();
+                brush.Dispose();
             }
 
         }
