@@ -231,6 +231,10 @@ namespace BrabeRen.BusinessLogic
                 MessageBox.Show(exc.Message, "ProjectLogic.GetProjects");
                 return null;
             }
+            finally
+            {
+                projectData.Dispose();
+            }
         }
         public override bool Save(ProjectEntity project)
         {
