@@ -53,11 +53,11 @@ namespace BrabeRen.BusinessLogic
       }
     }
 
-    public ClientEntity GetClient(int applicantId)
+    public ClientEntity GetClient(int clientId)
     {
       try
       {
-        return _data.GetClient(applicantId);
+        return _data.GetClient(clientId);
       }
       catch
       {
@@ -65,9 +65,9 @@ namespace BrabeRen.BusinessLogic
       }
     }
 
-    public string GetClientName(int applicantId)
+    public string GetClientName(int clientId)
     {
-      return _data.GetClientName(applicantId);
+      return _data.GetClientName(clientId);
     }
     /// <summary>
     /// Binds only the clients returned by GetClients(true) and starts with no selection; the caller
@@ -203,11 +203,11 @@ namespace BrabeRen.BusinessLogic
       return false;
     }
 
-    public virtual bool Save(ClientEntity applicant, List<ContactEntity> deletedContacts)
+    public virtual bool Save(ClientEntity client, List<ContactEntity> deletedContacts)
     {
       try
       {
-        return _data.Save(applicant, deletedContacts);
+        return _data.Save(client, deletedContacts);
       }
       catch
       {

@@ -17,10 +17,10 @@ namespace BrabeRen.BusinessLogic
   {
     #region Class Methods and Functions
 
-    public SortableBindingList<ContactEntity> GetContacts(int applicantId)
+    public SortableBindingList<ContactEntity> GetContacts(int clientId)
     {
       // WARNING:  Don't catch or throw exceptions
-      return _data.GetContacts(applicantId);
+      return _data.GetContacts(clientId);
     }
 
     public ContactEntity GetContact(int contactId)
@@ -29,10 +29,10 @@ namespace BrabeRen.BusinessLogic
       return _data.GetContact(contactId);
     }
 
-    public DataSet GetContactsDataSet(int applicantId)
+    public DataSet GetContactsDataSet(int clientId)
     {
       // WARNING:  Don't catch or throw exceptions
-      return _data.GetContactsDataSet(applicantId);
+      return _data.GetContactsDataSet(clientId);
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace BrabeRen.DataAccess
 		protected AccessDatabase _data = new AccessDatabase();
 		protected AddressData _addressData = new AddressData();
 		protected ContactData _contactData = new ContactData();
-		protected DataSet _applicants = new DataSet();
+		protected DataSet _clients = new DataSet();
 		protected OleDbCommand _insertCommand;
 		protected OleDbCommand _updateCommand;
 		protected OleDbCommand _deleteCommand;
@@ -66,7 +66,7 @@ namespace BrabeRen.DataAccess
 		public virtual SortableBindingList<ClientEntity> GetClients(bool ignoreInactive)
 		{
 			AccessDatabase data = new AccessDatabase();
-			SortableBindingList<ClientEntity> applicants = new SortableBindingList<ClientEntity>();
+			SortableBindingList<ClientEntity> clients = new SortableBindingList<ClientEntity>();
 			AddressData addressData = new AddressData();
 			new ProjectData();
 			IDataReader dataReader = null;
@@ -83,28 +83,28 @@ namespace BrabeRen.DataAccess
 				dataReader = data.GetDataReader(sql.ToString());
 				while (dataReader.Read())
 				{
-					ClientEntity applicant = new ClientEntity();
-					applicant.PrimaryId = dataReader.GetInt32(dataReader.GetOrdinal("CLIENT_ID"));
+					ClientEntity client = new ClientEntity();
+					client.PrimaryId = dataReader.GetInt32(dataReader.GetOrdinal("CLIENT_ID"));
 					// Nullable text columns are read as empty strings, so callers never get DBNull
 					// or null for these fields.
-					applicant.ClientName = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_NAME")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_NAME"));
-					applicant.ClientCode = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_CODE"));
+					client.ClientName = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_NAME")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_NAME"));
+					client.ClientCode = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_CODE"));
 					// A missing ADDRESS_ID is passed to GetAddress as 0.
-					applicant.Address = addressData.GetAddress(dataReader.IsDBNull(dataReader.GetOrdinal("ADDRESS_ID")) ? 0 : dataReader.GetInt32(dataReader.GetOrdinal("ADDRESS_ID")));
-					applicant.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
-					applicant.Contacts = this._contactData.GetContacts(applicant.PrimaryId);
-					applicant.ContactDetails.Phone1 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE1")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE1"));
-					applicant.ContactDetails.Phone2 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE2")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE2"));
-					applicant.ContactDetails.Fax = dataReader.IsDBNull(dataReader.GetOrdinal("FAX")) ? "" : dataReader.GetString(dataReader.GetOrdinal("FAX"));
-					applicant.ContactDetails.Email = dataReader.IsDBNull(dataReader.GetOrdinal("EMAIL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("EMAIL"));
-					applicant.ContactDetails.Url = dataReader.IsDBNull(dataReader.GetOrdinal("URL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("URL"));
-					applicant.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
+					client.Address = addressData.GetAddress(dataReader.IsDBNull(dataReader.GetOrdinal("ADDRESS_ID")) ? 0 : dataReader.GetInt32(dataReader.GetOrdinal("ADDRESS_ID")));
+					client.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
+					client.Contacts = this._contactData.GetContacts(client.PrimaryId);
+					client.ContactDetails.Phone1 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE1")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE1"));
+					client.ContactDetails.Phone2 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE2")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE2"));
+					client.ContactDetails.Fax = dataReader.IsDBNull(dataReader.GetOrdinal("FAX")) ? "" : dataReader.GetString(dataReader.GetOrdinal("FAX"));
+					client.ContactDetails.Email = dataReader.IsDBNull(dataReader.GetOrdinal("EMAIL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("EMAIL"));
+					client.ContactDetails.Url = dataReader.IsDBNull(dataReader.GetOrdinal("URL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("URL"));
+					client.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
 					// Both flags are cleared after loading so a freshly read client counts as
 					// unchanged, and Save skips its row until it is edited.
-					applicant.DataChanged = false;
-					applicant.ContactDetails.DataChanged = false;
+					client.DataChanged = false;
+					client.ContactDetails.DataChanged = false;
 
-					applicants.Add(applicant);
+					clients.Add(client);
 				}
 				
 			}
@@ -123,8 +123,8 @@ namespace BrabeRen.DataAccess
 			}
 
 			
-			applicants.Sort("ClientName");
-			return applicants;
+			clients.Sort("ClientName");
+			return clients;
 		}
 		
 		/// <summary>
@@ -134,7 +134,7 @@ namespace BrabeRen.DataAccess
 		/// <returns></returns>
 		public virtual ClientEntity GetClient(int clientId)
 		{
-			ClientEntity applicant = new ClientEntity();
+			ClientEntity client = new ClientEntity();
 			new ProjectData();
 			AddressData addressData = new AddressData();
 			StringBuilder sql = new StringBuilder();
@@ -150,20 +150,20 @@ namespace BrabeRen.DataAccess
 				// set to clientId.
 				if (dataReader.Read())
 				{
-					applicant.PrimaryId = clientId;
-					applicant.ClientName = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_NAME")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_NAME"));
-					applicant.ClientCode = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_CODE"));
-					applicant.Address = addressData.GetAddress(dataReader.IsDBNull(dataReader.GetOrdinal("ADDRESS_ID")) ? 0 : dataReader.GetInt32(dataReader.GetOrdinal("ADDRESS_ID")));
-					applicant.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
-					applicant.Contacts = this._contactData.GetContacts(clientId);
-					applicant.ContactDetails.Phone1 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE1")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE1"));
-					applicant.ContactDetails.Phone2 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE2")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE2"));
-					applicant.ContactDetails.Fax = dataReader.IsDBNull(dataReader.GetOrdinal("FAX")) ? "" : dataReader.GetString(dataReader.GetOrdinal("FAX"));
-					applicant.ContactDetails.Email = dataReader.IsDBNull(dataReader.GetOrdinal("EMAIL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("EMAIL"));
-					applicant.ContactDetails.Url = dataReader.IsDBNull(dataReader.GetOrdinal("URL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("URL"));
-					applicant.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
-					applicant.DataChanged = false;
-					applicant.ContactDetails.DataChanged = false;
+					client.PrimaryId = clientId;
+					client.ClientName = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_NAME")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_NAME"));
+					client.ClientCode = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_CODE"));
+					client.Address = addressData.GetAddress(dataReader.IsDBNull(dataReader.GetOrdinal("ADDRESS_ID")) ? 0 : dataReader.GetInt32(dataReader.GetOrdinal("ADDRESS_ID")));
+					client.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
+					client.Contacts = this._contactData.GetContacts(clientId);
+					client.ContactDetails.Phone1 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE1")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE1"));
+					client.ContactDetails.Phone2 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE2")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE2"));
+					client.ContactDetails.Fax = dataReader.IsDBNull(dataReader.GetOrdinal("FAX")) ? "" : dataReader.GetString(dataReader.GetOrdinal("FAX"));
+					client.ContactDetails.Email = dataReader.IsDBNull(dataReader.GetOrdinal("EMAIL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("EMAIL"));
+					client.ContactDetails.Url = dataReader.IsDBNull(dataReader.GetOrdinal("URL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("URL"));
+					client.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
+					client.DataChanged = false;
+					client.ContactDetails.DataChanged = false;
 				}
 			}
 			catch (Exception ex)
@@ -179,7 +179,7 @@ namespace BrabeRen.DataAccess
 				addressData.Dispose();
 			}
 
-			return applicant;
+			return client;
 		}
 
 		public string GetClientName(int clientId)
@@ -227,9 +227,9 @@ namespace BrabeRen.DataAccess
 		/// <summary>
 		/// Check whether a client with the same name already exists.
 		/// </summary>
-		/// <param name="applicant">ClientEntity object.</param>
+		/// <param name="client">ClientEntity object.</param>
 		/// <returns>bool</returns>
-		public bool IsDuplicate(ClientEntity applicant)
+		public bool IsDuplicate(ClientEntity client)
 		{
 			StringBuilder sql = new StringBuilder();
 			sql.Append("select count([CLIENT_ID]) from [CLIENT] ");
@@ -237,12 +237,12 @@ namespace BrabeRen.DataAccess
 			sql.Append("'");
 			// Single quotes are doubled so a name stays inside the literal, e.g. O'Neil becomes
 			// 'O''Neil'. A null name is compared as an empty string.
-			sql.Append(applicant.ClientName == null ? "" : applicant.ClientName.Replace("'", "''"));
+			sql.Append(client.ClientName == null ? "" : client.ClientName.Replace("'", "''"));
 			sql.Append("'");
 			// The client's own id is excluded so re-saving an existing client is not counted as a
 			// duplicate of itself.
 			sql.Append(" and [CLIENT_ID] <> ");
-			sql.Append(applicant.PrimaryId);
+			sql.Append(client.PrimaryId);
 
 			int result;
 			try
@@ -438,7 +438,7 @@ namespace BrabeRen.DataAccess
 
 			OleDbParameterCollection param = insert.Parameters;
 			param.Add("ClientName", OleDbType.VarChar);
-			param.Add("ClientReference", OleDbType.VarChar);
+			param.Add("ClientCode", OleDbType.VarChar);
 			param.Add("AddressId", OleDbType.Integer);
 			param.Add("Phone1", OleDbType.VarChar);
 			param.Add("Phone2", OleDbType.VarChar);
@@ -480,13 +480,13 @@ namespace BrabeRen.DataAccess
 			sql.Append("[INACTIVE] = ?");
 			sql.Append(" where [CLIENT_ID] = ?");
 			
-			OleDbCommand insert = new OleDbCommand(sql.ToString(), this._transaction.Connection);
+			OleDbCommand update = new OleDbCommand(sql.ToString(), this._transaction.Connection);
 
 			// Added in the same order as the ? markers above, with PrimaryId last for the where
 			// clause.
-			OleDbParameterCollection param = insert.Parameters;
+			OleDbParameterCollection param = update.Parameters;
 			param.Add("ClientName", OleDbType.VarChar);
-			param.Add("ClientReference", OleDbType.VarChar);
+			param.Add("ClientCode", OleDbType.VarChar);
 			param.Add("Comments", OleDbType.VarChar);
 			param.Add("AddressId", OleDbType.VarChar);
 			param.Add("Phone1", OleDbType.VarChar);
@@ -497,7 +497,7 @@ namespace BrabeRen.DataAccess
 			param.Add("Inactive", OleDbType.Boolean);
 			param.Add("PrimaryId", OleDbType.Integer);
 
-			return insert;
+			return update;
 		}
 
 		/// <summary>
@@ -510,12 +510,12 @@ namespace BrabeRen.DataAccess
 			sql.Append("delete * from [CLIENT]");
 			sql.Append(" where [CLIENT_ID] = ?");
 			
-			OleDbCommand insert = new OleDbCommand(sql.ToString(), this._transaction.Connection);
+			OleDbCommand delete = new OleDbCommand(sql.ToString(), this._transaction.Connection);
 
-			OleDbParameterCollection param = insert.Parameters;
+			OleDbParameterCollection param = delete.Parameters;
 			param.Add("PrimaryId", OleDbType.Integer);
 
-			return insert;
+			return delete;
 		}
 
 		/// <summary>
@@ -530,7 +530,7 @@ namespace BrabeRen.DataAccess
 			OleDbParameterCollection param = command.Parameters;
 			// Values are assigned by parameter name, so the order of these lines does not matter.
 			param["ClientName"].Value = client.ClientName;
-			param["ClientReference"].Value = client.ClientCode;
+			param["ClientCode"].Value = client.ClientCode;
 			param["AddressId"].Value = client.Address.AddressId;
 			param["Phone1"].Value = client.ContactDetails.Phone1;
 			param["Phone2"].Value = client.ContactDetails.Phone2;
@@ -556,7 +556,7 @@ namespace BrabeRen.DataAccess
 			OleDbParameterCollection param = command.Parameters;
 			// Assigned by name; binding order comes from GetUpdateCommand.
 			param["ClientName"].Value = client.ClientName;
-			param["ClientReference"].Value = client.ClientCode;
+			param["ClientCode"].Value = client.ClientCode;
 			param["AddressId"].Value = client.Address.AddressId;
 			param["Phone1"].Value = client.ContactDetails.Phone1;
 			param["Phone2"].Value = client.ContactDetails.Phone2;
@@ -617,10 +617,10 @@ namespace BrabeRen.DataAccess
 					this._contactData.Dispose();
 					this._contactData = null;
 				}
-				if (this._applicants != null)
+				if (this._clients != null)
 				{
-					this._applicants.Dispose();
-					this._applicants = null;
+					this._clients.Dispose();
+					this._clients = null;
 				}
 			}
 		}

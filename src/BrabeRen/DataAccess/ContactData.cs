@@ -118,9 +118,9 @@ namespace BrabeRen.DataAccess
         /// <summary>
         /// Get contacts
         /// </summary>
-        /// <param name="applicantId"></param>
+        /// <param name="clientId"></param>
         /// <returns></returns>
-        public SortableBindingList<ContactEntity> GetContacts(int applicantId)
+        public SortableBindingList<ContactEntity> GetContacts(int clientId)
         {
             SortableBindingList<ContactEntity> contacts =
                 new SortableBindingList<ContactEntity>();
@@ -130,10 +130,10 @@ namespace BrabeRen.DataAccess
 
             sql.Append("select * from [CONTACT]");
             // An id of zero or below lists every contact, not just one client's.
-            if (applicantId > 0)
+            if (clientId > 0)
             {
                 sql.Append(" where [CLIENT_ID]=");
-                sql.Append(applicantId);
+                sql.Append(clientId);
             }
 
             try
@@ -233,17 +233,17 @@ namespace BrabeRen.DataAccess
         /// <summary>
         /// Get contacts as a DataSet
         /// </summary>
-        /// <param name="applicantId"></param>
+        /// <param name="clientId"></param>
         /// <returns></returns>
-        public DataSet GetContactsDataSet(int applicantId)
+        public DataSet GetContactsDataSet(int clientId)
         {
             StringBuilder sql = new StringBuilder();
 
             sql.Append("select * from qryContacts");
-            if (applicantId > 0)
+            if (clientId > 0)
             {
                 sql.Append(" where [CLIENT_ID]=");
-                sql.Append(applicantId);
+                sql.Append(clientId);
             }
 
             _contacts = new DataSet();
@@ -256,8 +256,8 @@ namespace BrabeRen.DataAccess
         /// Load the combo with contacts
         /// </summary>
         /// <param name="combo"></param>
-        /// <param name="applicantId"></param>
-        public void LoadContactCombo(ComboBox combo, int applicantId)
+        /// <param name="clientId"></param>
+        public void LoadContactCombo(ComboBox combo, int clientId)
         {
             try
             {
@@ -265,7 +265,7 @@ namespace BrabeRen.DataAccess
                 // Access joins text with &, giving "first last" as the display name.
                 sql.Append("select [CONTACT_ID], ([FIRST_NAME] & ' ' & [LAST_NAME]) as CONTACT_NAME from [CONTACT] ");
                 sql.Append("where [CLIENT_ID]=");
-                sql.Append(applicantId);
+                sql.Append(clientId);
 
                 _contacts = new DataSet();
                 _data.GetDataset(sql.ToString(), _contacts);

@@ -20,7 +20,7 @@ namespace BrabeRen.DataAccess
 		public override SortableBindingList<ClientEntity> GetClients(bool ignoreInactive)
 		{
 			AccessDatabase data = new AccessDatabase();
-			SortableBindingList<ClientEntity> applicants = new SortableBindingList<ClientEntity>();
+			SortableBindingList<ClientEntity> clients = new SortableBindingList<ClientEntity>();
 			AddressData addressData = new AddressData();
 			// Links are loaded for each client so that Save can delete them along with the client.
 			LinkData linkData = new LinkData();
@@ -39,25 +39,25 @@ namespace BrabeRen.DataAccess
 				dataReader = data.GetDataReader(sql.ToString());
 				while (dataReader.Read())
 				{
-					ClientEntity applicant = new ClientEntity();
-					applicant.PrimaryId = dataReader.GetInt32(dataReader.GetOrdinal("CLIENT_ID"));
-					applicant.ClientName = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_NAME")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_NAME"));
-					applicant.ClientCode = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_CODE"));
-					applicant.Address = addressData.GetAddress(dataReader.IsDBNull(dataReader.GetOrdinal("ADDRESS_ID")) ? 0 : dataReader.GetInt32(dataReader.GetOrdinal("ADDRESS_ID")));
-					applicant.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
-					applicant.Contacts = _contactData.GetContacts(applicant.PrimaryId);
-					applicant.ContactDetails.Phone1 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE1")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE1"));
-					applicant.ContactDetails.Phone2 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE2")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE2"));
-					applicant.ContactDetails.Fax = dataReader.IsDBNull(dataReader.GetOrdinal("FAX")) ? "" : dataReader.GetString(dataReader.GetOrdinal("FAX"));
-					applicant.ContactDetails.Email = dataReader.IsDBNull(dataReader.GetOrdinal("EMAIL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("EMAIL"));
-					applicant.ContactDetails.Url = dataReader.IsDBNull(dataReader.GetOrdinal("URL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("URL"));
+					ClientEntity client = new ClientEntity();
+					client.PrimaryId = dataReader.GetInt32(dataReader.GetOrdinal("CLIENT_ID"));
+					client.ClientName = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_NAME")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_NAME"));
+					client.ClientCode = dataReader.IsDBNull(dataReader.GetOrdinal("CLIENT_CODE")) ? "" : dataReader.GetString(dataReader.GetOrdinal("CLIENT_CODE"));
+					client.Address = addressData.GetAddress(dataReader.IsDBNull(dataReader.GetOrdinal("ADDRESS_ID")) ? 0 : dataReader.GetInt32(dataReader.GetOrdinal("ADDRESS_ID")));
+					client.Comments = dataReader.IsDBNull(dataReader.GetOrdinal("COMMENTS")) ? "" : dataReader.GetString(dataReader.GetOrdinal("COMMENTS"));
+					client.Contacts = _contactData.GetContacts(client.PrimaryId);
+					client.ContactDetails.Phone1 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE1")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE1"));
+					client.ContactDetails.Phone2 = dataReader.IsDBNull(dataReader.GetOrdinal("PHONE2")) ? "" : dataReader.GetString(dataReader.GetOrdinal("PHONE2"));
+					client.ContactDetails.Fax = dataReader.IsDBNull(dataReader.GetOrdinal("FAX")) ? "" : dataReader.GetString(dataReader.GetOrdinal("FAX"));
+					client.ContactDetails.Email = dataReader.IsDBNull(dataReader.GetOrdinal("EMAIL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("EMAIL"));
+					client.ContactDetails.Url = dataReader.IsDBNull(dataReader.GetOrdinal("URL")) ? "" : dataReader.GetString(dataReader.GetOrdinal("URL"));
 					// Links are read with the Client link type for this client's id.
-					applicant.Links = linkData.GetLinks(applicant.PrimaryId, ShortcutEntity.ELinkType.Client);
-					applicant.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
-					applicant.DataChanged = false;
-					applicant.ContactDetails.DataChanged = false;
+					client.Links = linkData.GetLinks(client.PrimaryId, ShortcutEntity.ELinkType.Client);
+					client.Inactive = dataReader.GetBoolean(dataReader.GetOrdinal("INACTIVE"));
+					client.DataChanged = false;
+					client.ContactDetails.DataChanged = false;
 
-					applicants.Add(applicant);
+					clients.Add(client);
 				}
 				
 			}
@@ -74,8 +74,8 @@ namespace BrabeRen.DataAccess
 			}
 
 			
-			applicants.Sort("ClientName");
-			return applicants;
+			clients.Sort("ClientName");
+			return clients;
 		}
 		
 		/// <summary>
