@@ -184,8 +184,6 @@ namespace HelperClasses
         /// <returns></returns>
         public object GetScalarValue(string sql, OleDbTransaction transaction)
         {
-            object result = null;
-            
             if (transaction != null)
             {
                 // With a transaction, the command must run on that transaction's connection, or
@@ -204,8 +202,7 @@ namespace HelperClasses
                 return null;
             }
 
-            result = Command.ExecuteScalar();
-            return result;
+            return Command.ExecuteScalar();
         }
 
         /// <summary>

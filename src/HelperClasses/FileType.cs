@@ -28,8 +28,7 @@ namespace HelperClasses
                 Win32.SHGetFileInfo(filePath, 0, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_TYPENAME);
                 // szTypeName comes back padded from the fixed-length buffer, so it is trimmed
                 // before it is returned.
-                string strType = Convert.ToString(shinfo.szTypeName.Trim());
-                return strType;
+                return shinfo.szTypeName.Trim();
             }
             catch
             {

@@ -100,8 +100,7 @@ namespace BrabeRen.BusinessLogic
                ProjectData projectData = new ProjectData();
                try
                {
-                    DataSet projects = projectData.GetProjectDataSet();
-                    return projects;
+                    return projectData.GetProjectDataSet();
                }
                catch
                {

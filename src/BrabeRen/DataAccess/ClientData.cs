@@ -68,7 +68,6 @@ namespace BrabeRen.DataAccess
 			AccessDatabase data = new AccessDatabase();
 			SortableBindingList<ClientEntity> clients = new SortableBindingList<ClientEntity>();
 			AddressData addressData = new AddressData();
-			new ProjectData();
 			IDataReader dataReader = null;
 			StringBuilder sql = new StringBuilder();
 			sql.Append("select * from [CLIENT] ");
@@ -135,7 +134,6 @@ namespace BrabeRen.DataAccess
 		public virtual ClientEntity GetClient(int clientId)
 		{
 			ClientEntity client = new ClientEntity();
-			new ProjectData();
 			AddressData addressData = new AddressData();
 			StringBuilder sql = new StringBuilder();
 			IDataReader dataReader = null;
@@ -192,8 +190,7 @@ namespace BrabeRen.DataAccess
 			
 			try
 			{
-				string result = (string)_data.GetScalarValue(sql.ToString(), null);
-				return result;
+				return (string)_data.GetScalarValue(sql.ToString(), null);
 			}
 			catch { throw; }
 		}

@@ -21,7 +21,6 @@ namespace BrabeRen.DataAccess
         public override SortableBindingList<ProjectEntity> GetProjects(int clientId, bool excludeInactive)
         {
             AccessDatabase data = new AccessDatabase();
-            ActivityData activityData = new ActivityData();
             StringBuilder sql = new StringBuilder();
             LinkData linkData = new LinkData();
             OleDbDataReader dataReader = null;
@@ -112,7 +111,6 @@ namespace BrabeRen.DataAccess
         public override ProjectEntity GetProject(int projectId)
         {
             ProjectEntity project = new ProjectEntity();
-            ActivityData activityData = new ActivityData();
             LinkData linkData = new LinkData();
             StringBuilder sql = new StringBuilder();
             IDataReader dataReader = null;

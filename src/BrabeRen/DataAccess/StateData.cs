@@ -46,8 +46,7 @@ namespace BrabeRen.DataAccess
                try
                {
                     // The (string) cast requires the scalar to be a string or null.
-                    string stateName = (string)_data.GetScalarValue(sb.ToString(), null);
-                    return stateName;
+                    return (string)_data.GetScalarValue(sb.ToString(), null);
                     
                }
                catch
