@@ -31,11 +31,11 @@ namespace HelperClasses
           /// Both items need a public property with the descriptor's name; otherwise GetProperty
           /// yields null and reading it throws.
           /// </summary>
-          public int Compare(T xWord, T yWord)
+          public int Compare(T x, T y)
           {
                // Get property values
-               object xValue = GetPropertyValue(xWord, _property.Name);
-               object yValue = GetPropertyValue(yWord, _property.Name);
+               object xValue = GetPropertyValue(x, _property.Name);
+               object yValue = GetPropertyValue(y, _property.Name);
 
                // Determine sort order
                if (_direction == ListSortDirection.Ascending)
@@ -48,11 +48,11 @@ namespace HelperClasses
                }
           }
           /// <summary>
-          /// Delegates to T's own equality and hash code; a null xWord or obj throws.
+          /// Delegates to T's own equality and hash code; a null x or obj throws.
           /// </summary>
-          public bool Equals(T xWord, T yWord)
+          public bool Equals(T x, T y)
           {
-               return xWord.Equals(yWord);
+               return x.Equals(y);
           }
           public int GetHashCode(T obj)
           {

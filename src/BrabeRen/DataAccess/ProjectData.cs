@@ -168,10 +168,10 @@ namespace BrabeRen.DataAccess {
         /// </summary>
         /// <param name="projectId">The Project Id</param>
         /// <returns>List</returns>
-        public System.Collections.Generic.List<int> GetClientLinks(int projectId) {
-            System.Text.StringBuilder query = new System.Text.StringBuilder();
-            System.Data.OleDb.OleDbDataReader reader = null;
-            System.Collections.Generic.List<int> cIds = new System.Collections.Generic.List<int>();
+        public List<int> GetClientLinks(int projectId) {
+            StringBuilder query = new StringBuilder();
+            OleDbDataReader reader = null;
+            List<int> clientIds = new List<int>();
 
             query.Append("select CLIENT_ID");
             query.Append(" from CLIENT_PROJECT");
@@ -181,7 +181,7 @@ namespace BrabeRen.DataAccess {
 
             try {
                 while (reader.Read()) {
-                    cIds.Add(reader.GetInt32(reader.GetOrdinal("CLIENT_ID")));
+                    clientIds.Add(reader.GetInt32(reader.GetOrdinal("CLIENT_ID")));
                 }
             }
             finally {
@@ -190,7 +190,7 @@ namespace BrabeRen.DataAccess {
                 }
             }
 
-            return cIds;
+            return clientIds;
         }
 
         /// <summary>
@@ -340,11 +340,11 @@ namespace BrabeRen.DataAccess {
                 sqlDelete.ExecuteNonQuery();
 
                 // Each entry inserts one row, so an id listed twice is inserted twice.
-                foreach (int cId in project.ClientLinks) {
+                foreach (int clientId in project.ClientLinks) {
                     query = new StringBuilder();
                     query.Append("insert into [CLIENT_PROJECT] (CLIENT_ID, PROJECT_ID) ");
                     query.Append("values (");
-                    query.Append(cId);
+                    query.Append(clientId);
                     query.Append(",");
                     query.Append(project.PrimaryId);
                     query.Append(")");

@@ -156,10 +156,10 @@ namespace DalsaRel.Controls
 
             // Covers the whole client area; a width or height of zero makes the brush constructor
             // throw.
-            LinearGradientBrush b = new LinearGradientBrush(bounds, startColor, endColor, this.BlendDirection);
+            LinearGradientBrush gradientBrush = new LinearGradientBrush(bounds, startColor, endColor, this.BlendDirection);
 
-            e.Graphics.FillRectangle(b, bounds);
-            b.Dispose();
+            e.Graphics.FillRectangle(gradientBrush, bounds);
+            gradientBrush.Dispose();
 
             // The hidden label only measures the caption: with AutoSize its width follows the
             // text, and the caption is drawn that far in from the right edge. At the default 466

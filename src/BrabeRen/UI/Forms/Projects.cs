@@ -71,8 +71,8 @@ namespace BrabeRen.UI.Forms
             dgvProjects.ScrollBars = ScrollBars.Both;
             dgvProjects.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
             dgvProjects.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
-            // Columns[2] is ProjectName, so rows start sorted by name, ascending.
-            dgvProjects.Sort(dgvProjects.Columns[2], ListSortDirection.Ascending);
+            // Rows start sorted by project name, ascending.
+            dgvProjects.Sort(ProjectName, ListSortDirection.Ascending);
         }
 
         private void AddProject()
@@ -92,7 +92,7 @@ namespace BrabeRen.UI.Forms
             mp.Dispose();
             this.Cursor = Cursors.Default;
             // Re-sorts by name after the dialog closes, whether or not the rows were reloaded.
-            dgvProjects.Sort(dgvProjects.Columns[2], _sortDirection);
+            dgvProjects.Sort(ProjectName, _sortDirection);
         }
 
         private void EditProject()
@@ -101,9 +101,9 @@ namespace BrabeRen.UI.Forms
             {
                 this.Cursor = Cursors.WaitCursor;
                 ProjectLogic pl = new ProjectLogic();
-                // Cells[0] is the hidden ProjectId column bound to PROJECT_ID, so its value must
-                // unbox to int.
-                ProjectEntity pe = pl.GetProject((int)dgvProjects.SelectedRows[0].Cells[0].Value);
+                // The hidden ProjectId column is bound to PROJECT_ID, so its value must unbox to
+                // int.
+                ProjectEntity pe = pl.GetProject((int)dgvProjects.SelectedRows[0].Cells["ProjectId"].Value);
                 MaintainProject mp = new MaintainProject(pe);
                 if (mp.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -122,8 +122,7 @@ namespace BrabeRen.UI.Forms
             {
                 this.Cursor = Cursors.WaitCursor;
                 EllalioProjectLogic pl = new EllalioProjectLogic();
-                // Cells[0] is the hidden ProjectId column, as in EditProject.
-                ProjectEntity pe = pl.GetProject((int)dgvProjects.SelectedRows[0].Cells[0].Value);
+                ProjectEntity pe = pl.GetProject((int)dgvProjects.SelectedRows[0].Cells["ProjectId"].Value);
 
                 // Rows reload only when the delete reports success. On false, no message is shown.
                 if (pl.DeleteProject(pe))
@@ -161,14 +160,14 @@ namespace BrabeRen.UI.Forms
             {
                 if (dgvProjects.Columns[e.ColumnIndex].Name == "Image")
                 {
-                    Boolean b = false;
+                    Boolean isInactive = false;
                     // Boolean.TryParse accepts only "True" or "False" text. Any other value,
                     // including an empty DBNull string, fails the parse and the row gets the
                     // active icon.
-                    Boolean success = Boolean.TryParse(dgvProjects.Rows[e.RowIndex].Cells["Inactive"].Value.ToString(), out b);
+                    Boolean success = Boolean.TryParse(dgvProjects.Rows[e.RowIndex].Cells["Inactive"].Value.ToString(), out isInactive);
                     if (success)
                     {
-                        if (!b)
+                        if (!isInactive)
                         {
                             e.Value = _active;
                         }
