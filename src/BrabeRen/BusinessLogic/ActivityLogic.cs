@@ -59,7 +59,7 @@ namespace BrabeRen.BusinessLogic
 			if(dlgRetValue == DialogResult.Yes)
 			{
                     // Deletion is a save with a Delete status, routed through ActivityData.Save.
-                    activity.Status = global::HelperClasses.EditStatus.EStatus.Delete;
+                    activity.Status = EditStatus.EStatus.Delete;
 				return Save(activity);
                     
 			}

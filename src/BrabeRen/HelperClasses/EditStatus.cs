@@ -1,8 +1,3 @@
-using System.Drawing.Drawing2D;
-using System.Resources;
-using System.Windows.Forms;
-using System.Security.Cryptography;
-
 namespace BrabeRen.HelperClasses
 {
 	/// <summary>
